@@ -1,0 +1,39 @@
+using System.ComponentModel;
+using System.Windows.Forms;
+
+public sealed partial class MainForm : Form
+{
+    private IContainer components;
+
+    private TabControl tabControl;
+    private TabPage firstTabPage;
+    private TabPage secondTabPage;
+
+    private TextBox firstTextBox;
+    private TextBox secondTextBox;
+
+    private string storagePath = AppStorage.StoragePath;
+
+    /// <summary>
+    /// mp() runs before mp(text), so the second call sees whatever the first one set up.
+    /// </summary>
+    public MainForm(string text)
+    {
+        mp();
+
+        mp(text);
+    }
+
+    /// <summary>
+    /// Releases the designer container only on an explicit dispose, not from the finalizer path.
+    /// </summary>
+    protected override void Dispose(bool disposing)
+    {
+        if (disposing && (components != null))
+        {
+            components.Dispose();
+        }
+
+        base.Dispose(disposing);
+    }
+}
