@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using Google.Protobuf;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Sessions;
-using SessionData;
 
 public sealed partial class AboutForm : Form
 {

@@ -21,4 +21,20 @@ public static class AppDataPaths
         // harmless.
         System.IO.Directory.CreateDirectory(AppFolder);
     }
+
+    /// <summary>
+    /// The vendor server's address, the same value ClientOptions starts from.
+    /// </summary>
+    public static string uq()
+    {
+        return b.em(-1845532762);
+    }
+
+    /// <summary>
+    /// The path on the vendor server, the same value ClientOptions starts from.
+    /// </summary>
+    public static string up()
+    {
+        return b.em(-1845532760);
+    }
 }

@@ -22,4 +22,9 @@ public static partial class AppStorage
         // Creates the folder, and any missing parents, if it is absent.
         System.IO.Directory.CreateDirectory(StoragePath);
     }
+
+    private static bool mh(string path)
+    {
+        return System.IO.Directory.Exists(path);
+    }
 }

@@ -1,4 +1,3 @@
-using ReaLTaiizor.Manager;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
@@ -79,7 +78,7 @@ public sealed partial class MainForm2 : Form
     BlockingCollection<string> msgBg = new BlockingCollection<string>();
     string code = AppStorage.StoragePath;
     string appendText = string.Empty;
-    ck helper = new ck();
+    ReservedSlot helper = new ReservedSlot();
     ah apiClient = new ah(AppDataPaths.uq(), AppDataPaths.up());
     string curMode = string.Empty;
     string curAppName = string.Empty;
@@ -375,13 +374,45 @@ public sealed partial class MainForm2 : Form
         StopServer();
     }
     #endregion
+
+    #region << 界面显示 >> 
+    private void InitializeUI()
+    {
+        cbSendFrom.Items.AddRange(new object[] { b.em(-1845531440), b.em(-1845531429), b.em(-1845533896), b.em(-1845533917) });
+        cbSendFrom.SelectedIndex = 0;
+        foreach (var box in new[] { cbSrc, cbDst, cbSrc2, cbDst2 })
+            box.Items.AddRange(new object[] { "zh", "en" });
+        // Each session translates the other way round: the first from zh to en, the second back.
+        cbSrc.SelectedIndex = 0; cbDst.SelectedIndex = 1;
+        cbSrc2.SelectedIndex = 1; cbDst2.SelectedIndex = 0;
+    }
+    /// <summary>
+    /// Gives both start buttons their start text, chosen the way StartBg's stop branch does.
+    /// </summary>
+    private void LoadLanguage()
+    {
+        btnStrat.Text = btnStrat2.Text = Settings.Default.AppLanguage == b.em(-1845531516) ? b.em(-1845531463) : b.em(-1845531476);
+    }
+    private void InitializeAudio()
+    {
+        waveIn = new WaveInEvent();
+        waveOut = new WaveOutEvent();
+    }
+    /// <summary>
+    /// Called from Start's pool thread, so the status label is set on the window's thread.
+    /// </summary>
+    private void AddReceivedMessage(int first, int second, int third, string label, decimal deduction, int count)
+    {
+        Invoke(new Action(() => toolStripStatusLabel1.Text = string.Join(" ", first, second, third, label, deduction)));
+    }
+    #endregion
 }
 
 #region << 私有实体 >> 
 public sealed class ClientSession
 {
     string url;
-    t fetcher;
+    ReservedSlot fetcher;
     string video_id;
 }
 #endregion

@@ -7,8 +7,6 @@ using Google.Protobuf;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NAudio.Wave;
-using Sessions;
-using SessionData;
 using NAudio.CoreAudioApi;
 using Timer = System.Threading.Timer;
 using ReaLTaiizor.Controls;
@@ -20,4 +18,12 @@ public static class PathSettings
 {
     private static string resourceText = ResourceStrings.rz();
     private static string extraText = b.em(-1845528298);
+
+    /// <summary>
+    /// The folder name: the resource text followed by the extra text.
+    /// </summary>
+    public static string ok()
+    {
+        return resourceText + extraText;
+    }
 }

@@ -5,4 +5,12 @@ internal sealed class ResourceStrings
     private static global::System.Resources.ResourceManager resourceMan;
     private static global::System.Globalization.CultureInfo resourceCulture;
     internal ResourceStrings() { }
+
+    /// <summary>
+    /// Stand-in for a hidden resource string: a placeholder made from its name, no resource text.
+    /// </summary>
+    internal static string rz()
+    {
+        return nameof(rz);
+    }
 }

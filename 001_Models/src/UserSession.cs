@@ -6,8 +6,6 @@ using Google.Protobuf;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NAudio.Wave;
-using Sessions;
-using SessionData;
 using NAudio.CoreAudioApi;
 using Timer = System.Threading.Timer;
 using ReaLTaiizor.Controls;

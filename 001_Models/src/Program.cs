@@ -1,0 +1,8 @@
+internal static class Program
+{
+    [STAThread]
+    private static void Main()
+    {
+        Application.Run(new MainForm2());
+    }
+}
