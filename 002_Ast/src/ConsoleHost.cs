@@ -118,7 +118,7 @@ internal sealed class ConsoleHost
                             {
                                 try
                                 {
-                                    await client.RunAsync(cancellation.Token, string.Empty, logFilePath, sourceLang, targetLang, connection);
+                                    await client.StartAsync(cancellation.Token, string.Empty, logFilePath, connection, sourceLang, targetLang);
                                 }
                                 catch (TaskCanceledException)
                                 {

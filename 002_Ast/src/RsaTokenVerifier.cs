@@ -1,4 +1,7 @@
+using System;
 using System.Security.Cryptography;
+using System.Text;
+using Newtonsoft.Json.Linq;
 
 /// <summary>
 /// Loads two RSA public keys so a token can be checked against either one.
@@ -19,5 +22,21 @@ public sealed class RsaTokenVerifier
         primaryKey.ImportFromPem(primary);
         secondaryKey = RSA.Create();
         secondaryKey.ImportFromPem(secondary);
+    }
+
+    /// <summary>
+    /// Checks the Base64 RSA signature over the grant's JSON text with the named hash, against
+    /// either key, and returns the grant. A grant neither key signed throws.
+    /// </summary>
+    public JObject Verify(string grantJson, string signature, string hashAlgorithm)
+    {
+        byte[] data = Encoding.UTF8.GetBytes(grantJson);
+        byte[] signed = Convert.FromBase64String(signature);
+        HashAlgorithmName hash = new HashAlgorithmName(hashAlgorithm);
+        if (!primaryKey.VerifyData(data, signed, hash, RSASignaturePadding.Pkcs1) && !secondaryKey.VerifyData(data, signed, hash, RSASignaturePadding.Pkcs1))
+        {
+            throw new CryptographicException();
+        }
+        return JObject.Parse(grantJson);
     }
 }

@@ -404,6 +404,9 @@ public sealed partial class SpeechTranslationClient
                         if (playTranslation)
                             if (translateResponse.Data.Length == 0 && ttsBuffer.Length > 0)
                             {
+                                // The reader starts where the stream stands, so the sentence is
+                                // rewound after being written.
+                                ttsBuffer.Position = 0;
                                 playbackQueue.Add(ttsBuffer);
                                 ttsBuffer = new MemoryStream();
                             }
