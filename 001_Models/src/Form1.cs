@@ -199,8 +199,8 @@ public sealed partial class MainForm2 : Form
             await foreSocket.WaitForConnectionAsync();
             serverReader = new StreamReader(foreSocket);
         }
-        // The flag keeps a second reader from starting on the same StreamReader. It is never
-        // cleared in the code shown.
+        // The flag keeps a second reader from starting on the same StreamReader. StopServer clears
+        // it with the pipes, so the next start reads the new pipe.
         if (!dataReadThreadRunning && serverReader != null)
         {
             _ = Task.Run(ReadAndStoreDataFromServer);
@@ -287,13 +287,13 @@ public sealed partial class MainForm2 : Form
 
         // Setting the readers to null also ends the reader loops at their next check.
         bgSocketClient?.Dispose(); serverReader?.Dispose(); bgSocket?.Dispose(); foreSocket?.Dispose();
-        bgSocketClient = null; serverReader = null; bgSocket = null; foreSocket = null;
+        bgSocketClient = null; serverReader = null; bgSocket = null; foreSocket = null; dataReadThreadRunning = false;
 
         if (sbSocketClient != null)
             await sbSocketClient.WriteLineAsync(request);
 
         sbSocketClient?.Dispose(); sbSocketReader?.Dispose(); sbSocket?.Dispose(); sbSocketServer?.Dispose();
-        sbSocketClient = null; sbSocketReader = null; sbSocket = null; sbSocketServer = null;
+        sbSocketClient = null; sbSocketReader = null; sbSocket = null; sbSocketServer = null; sbThreadRunning = false;
     }
     /// <summary>
     /// Fetches the three rates once, then takes queued results forever on a pool thread. Any
@@ -316,11 +316,9 @@ public sealed partial class MainForm2 : Form
             {
                 try
                 {
-                    // Count is checked before Take, so an empty queue makes this loop spin instead
-                    // of block.
-                    if (msgBg.Count > 0)
+                    // Blocks on an empty queue until a result arrives.
+                    if (msgBg.TryTake(out var msg_1, Timeout.Infinite))
                     {
-                        var msg_1 = msgBg.Take();
                         string[] m = msg_1.Split(b.em(-1845531142), StringSplitOptions.None);
                         var glass = int.Parse(m[0]);
                         var ship = int.Parse(m[2]);

@@ -111,6 +111,8 @@ public class MainForm2Tests
             Set(form, "sbSocketClient", new StreamWriter(second));
             Set(form, "serverReader", new StreamReader(new MemoryStream()));
             Set(form, "sbSocketReader", new StreamReader(new MemoryStream()));
+            Set(form, "dataReadThreadRunning", true);
+            Set(form, "sbThreadRunning", true);
             var pipes = new[] { "bgSocketClient", "serverReader", "bgSocket", "foreSocket", "sbSocketClient", "sbSocketReader", "sbSocket", "sbSocketServer" };
 
             Get<Button>(form, "btnStop").PerformClick();
@@ -124,6 +126,9 @@ public class MainForm2Tests
             Assert.Equal(expected, Encoding.UTF8.GetString(first.ToArray()));
             Assert.Equal(expected, Encoding.UTF8.GetString(second.ToArray()));
             Assert.All(pipes, name => Assert.Null(Get<object>(form, name)));
+            // The next start must start a reader on its new pipe.
+            Assert.False(Get<bool>(form, "dataReadThreadRunning"));
+            Assert.False(Get<bool>(form, "sbThreadRunning"));
         }
     }
 }
