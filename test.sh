@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
-# Builds both programs and runs the tests: the cross-program test under .NET, the front end's under
-# Mono in Xvfb (from the test's output folder, where the front end makes its storage folder).
+# Builds both programs and runs the tests: the helper's and the cross-program tests under .NET, the
+# front end's under Mono in Xvfb (from the test's output folder, where the front end makes its
+# storage folder).
 set -euo pipefail
 cd "$(dirname "$0")"
 dotnet test tests/Contract.Tests

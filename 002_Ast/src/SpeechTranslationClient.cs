@@ -56,8 +56,8 @@ public sealed partial class SpeechTranslationClient
         playTranslation = playback; isEnabled = enabled;
         useMicrophone = microphone;
         Core();
-        // Started without await so the loop runs for the lifetime of the client; it ends once
-        // stopRequested is set or a decode error breaks the loop.
+        // Started without await so the loop runs for the lifetime of the client, past the end of
+        // each session; only a decode error breaks it.
         PlaybackLoopAsync();
         PortAudio.Initialize();
         // 1. 取得目標輸入裝置 index
@@ -165,12 +165,12 @@ public sealed partial class SpeechTranslationClient
     {
         try
         {
-            while (!stopRequested)
+            while (!cancellationSource.IsCancellationRequested)
             {
                 try
                 {
-                    // Checking Count before Take keeps this loop from blocking, but when the queue
-                    // is empty it spins without any delay.
+                    // Checking Count before Take keeps this loop from blocking its caller; when the
+                    // queue is empty it waits 50 ms before looking again.
                     if (playbackQueue.Count > 0)
                     {
                         MemoryStream source = playbackQueue.Take();
@@ -188,18 +188,22 @@ public sealed partial class SpeechTranslationClient
                             byte[] pcm = new byte[samples.Length * 2];
                             Buffer.BlockCopy(samples, 0, pcm, 0, pcm.Length);
                             // Waits until the 10-second buffer has room for this packet, so
-                            // AddSamples never overflows it. The wait is abandoned when a stop is
-                            // requested.
+                            // AddSamples never overflows it. The wait is abandoned when the client's
+                            // lifetime ends.
                             while (waveProvider.BufferedBytes >= waveProvider.BufferLength - pcm.Length)
                             {
                                 await Task.Delay(50);
-                                if (stopRequested)
+                                if (cancellationSource.IsCancellationRequested)
                                 {
                                     break;
                                 }
                             }
                             waveProvider.AddSamples(pcm, 0, pcm.Length);
                         }
+                    }
+                    else
+                    {
+                        await Task.Delay(50);
                     }
                 }
                 catch (TaskCanceledException)
