@@ -129,10 +129,7 @@ public sealed partial class SpeechTranslationClient
                 while ((read = await stream.ReadAsync(buffer, 0, buffer.Length)) > 0 && !stopRequested)
                 {
                     await SendAudioAsync(socket, sessionId, buffer, read, cancellation);
-                    // Counts the full buffer size, not the bytes actually read, so a short final
-                    // chunk pushes the total past fileLength. For example, with a 3300-byte file
-                    // and 3200-byte chunks, sent ends at 6400 and Percent at about 194.
-                    sent += bufferSize;
+                    sent += read;
                     OnProgressChanged(new RecognitionProgressEventArgs
                     {
                         Segment = default,
@@ -280,9 +277,9 @@ public sealed partial class SpeechTranslationClient
         int chunkSize = 3200;
         string url = baseUrl + StringTable.Get(88661899) + route;
         // Per-session state is reset here so a repeated StartAsync call does not mix text or audio
-        // from an earlier session. The ClientWebSocket is the same instance, however, and can only
-        // connect once.
+        // from an earlier session, and connects a fresh ClientWebSocket, which can only connect once.
         stopRequested = false;
+        webSocket = new ClientWebSocket();
         sourceText = new StringBuilder();
         translatedText = new StringBuilder();
         ttsAudio = new MemoryStream();
@@ -333,12 +330,17 @@ public sealed partial class SpeechTranslationClient
         {
             try
             {
-                while (!stopRequested)
+                while (!stopRequested && webSocket.State == WebSocketState.Open)
                 {
                     TranslateResponse translateResponse;
                     try
                     {
-                        translateResponse = responseQueue.Take();
+                        // Waits at most 100 ms, so the loop also ends when the socket closes or
+                        // fails without a session-ending event.
+                        if (!responseQueue.TryTake(out translateResponse, 100))
+                        {
+                            continue;
+                        }
                     }
                     catch
                     {
@@ -430,13 +432,12 @@ public sealed partial class SpeechTranslationClient
                     else if (eventType == Data.Speech.Event.Type.SessionFinished)
                     {
                         string fn;
-                        // The transcript and audio are written only when some TTS audio arrived.
-                        // SaveTranscriptAsync is not awaited, so StartAsync can return before the
-                        // files are written.
+                        // The transcript and audio are written only when some TTS audio arrived,
+                        // before StartAsync returns; a failed write fails StartAsync.
                         if (ttsAudio.Length > 0)
                         {
                             fn = outputPath;
-                            SaveTranscriptAsync(fn);
+                            await SaveTranscriptAsync(fn);
                         }
                         stopRequested = true;
                     }
