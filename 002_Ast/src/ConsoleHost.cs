@@ -29,7 +29,9 @@ internal sealed class ConsoleHost
             using (NamedPipeClientStream pipeOut = new NamedPipeClientStream(StringTable.Get(88661619), StringTable.Get(88659177), PipeDirection.Out))
             {
                 await pipeOut.ConnectAsync();
-                using (StreamWriter writer = new StreamWriter(pipeOut) { AutoFlush = true })
+                // Synchronized, because status lines, error lines and replies are written from
+                // different threads.
+                using (TextWriter writer = TextWriter.Synchronized(new StreamWriter(pipeOut) { AutoFlush = true }))
                 {
                     Console.WriteLine(StringTable.Get(88659199));
                     while (true)
@@ -113,12 +115,15 @@ internal sealed class ConsoleHost
                             string logFilePath = Path.Combine(databaseDir, StringTable.Get(88658997), timestamp + StringTable.Get(88659015));
 
                             // The session task is not awaited, so the loop keeps reading and a
-                            // stop command can arrive while recognition runs.
+                            // stop command can arrive while recognition runs. It takes this start's
+                            // client and token, not those of a later start.
+                            SpeechTranslationClient session = client;
+                            CancellationToken token = cancellation.Token;
                             Task.Run(async () =>
                             {
                                 try
                                 {
-                                    await client.StartAsync(cancellation.Token, string.Empty, logFilePath, connection, sourceLang, targetLang);
+                                    await session.StartAsync(token, string.Empty, logFilePath, connection, sourceLang, targetLang);
                                 }
                                 catch (TaskCanceledException)
                                 {
@@ -131,7 +136,7 @@ internal sealed class ConsoleHost
                                 }
                                 finally
                                 {
-                                    client.StatusChanged -= null;
+                                    session.StatusChanged -= null;
                                 }
                             });
                             continue;
