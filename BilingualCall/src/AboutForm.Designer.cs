@@ -7,7 +7,7 @@ public sealed partial class AboutForm
     /// Lays out the logo, the title and link, the three info labels with the text box, and OK,
     /// which closes the box.
     /// </summary>
-    private void uk()
+    private void InitializeComponent()
     {
         this.logoPictureBox = new PictureBox();
         this.titleLabel = new Label();

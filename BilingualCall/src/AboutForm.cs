@@ -19,11 +19,11 @@ public sealed partial class AboutForm : Form
     private global::System.Windows.Forms.Button okButton;
 
     /// <summary>
-    /// Calls uk() to build the window before anything else touches its controls.
+    /// Calls InitializeComponent() to build the window before anything else touches its controls.
     /// </summary>
     public AboutForm()
     {
-        this.uk();
+        this.InitializeComponent();
     }
 
     /// <summary>

@@ -16,7 +16,7 @@ public static class AppDataPaths
     static AppDataPaths()
     {
         AppDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-        AppFolder = System.IO.Path.Combine(AppDataFolder, b.em(-1845528295), PathSettings.ok());
+        AppFolder = System.IO.Path.Combine(AppDataFolder, b.em(-1845528295), PathSettings.FolderName());
         // CreateDirectory does nothing when the folder already exists, so repeated starts are
         // harmless.
         System.IO.Directory.CreateDirectory(AppFolder);
@@ -25,7 +25,7 @@ public static class AppDataPaths
     /// <summary>
     /// The vendor server's address, the same value ClientOptions starts from.
     /// </summary>
-    public static string uq()
+    public static string ServerAddress()
     {
         return b.em(-1845532762);
     }
@@ -33,7 +33,7 @@ public static class AppDataPaths
     /// <summary>
     /// The path on the vendor server, the same value ClientOptions starts from.
     /// </summary>
-    public static string up()
+    public static string ServerPath()
     {
         return b.em(-1845532760);
     }

@@ -10,20 +10,20 @@ public static partial class AppStorage
     /// </summary>
     static AppStorage()
     {
-        if (mh(b.em(-1845528251)))
+        if (FolderExists(b.em(-1845528251)))
         {
-            StoragePath = b.em(-1845528243) + PathSettings.ok();
+            StoragePath = b.em(-1845528243) + PathSettings.FolderName();
         }
         else
         {
-            StoragePath = b.em(-1845528200) + PathSettings.ok();
+            StoragePath = b.em(-1845528200) + PathSettings.FolderName();
         }
 
         // Creates the folder, and any missing parents, if it is absent.
         System.IO.Directory.CreateDirectory(StoragePath);
     }
 
-    private static bool mh(string path)
+    private static bool FolderExists(string path)
     {
         return System.IO.Directory.Exists(path);
     }

@@ -79,7 +79,7 @@ public sealed partial class MainForm2 : Form
     string code = AppStorage.StoragePath;
     string appendText = string.Empty;
     ReservedSlot helper = new ReservedSlot();
-    ah apiClient = new ah(AppDataPaths.uq(), AppDataPaths.up());
+    ApiClient apiClient = new ApiClient(AppDataPaths.ServerAddress(), AppDataPaths.ServerPath());
     string curMode = string.Empty;
     string curAppName = string.Empty;
 
@@ -209,7 +209,7 @@ public sealed partial class MainForm2 : Form
         var json = JsonConvert.SerializeObject(new SessionArgs<string, string, string, string, string, string, string, string>
             (
                 b.em(-1845533951), cbDst.Text, cbSrc.Text, msgPipeOldStr, msgPipeNewStr,
-                al.lz().Conn, AppDataPaths.AppFolder, AppStorage.StoragePath
+                SignedInUser.Get().Conn, AppDataPaths.AppFolder, AppStorage.StoragePath
             ));
 
         // The button text is changed only after the settings line is written, so a failure above
@@ -266,7 +266,7 @@ public sealed partial class MainForm2 : Form
         var json = JsonConvert.SerializeObject(new SessionArgs<string, string, string, string, string, string, string, string>
             (
                 b.em(-1845533951), cbDst2.Text, cbSrc2.Text, msgPipeOldStr, msgPipeNewStr,
-                al.lz().Conn, AppDataPaths.AppFolder, AppStorage.StoragePath
+                SignedInUser.Get().Conn, AppDataPaths.AppFolder, AppStorage.StoragePath
             ));
 
         await sbSocketClient.WriteLineAsync(json);
@@ -304,10 +304,10 @@ public sealed partial class MainForm2 : Form
     {
         Task.Run(async () =>
         {
-            ah tool = new ah(AppDataPaths.uq(), AppDataPaths.up());
-            JObject jo = JObject.Parse(al.lz().Detail);
+            ApiClient tool = new ApiClient(AppDataPaths.ServerAddress(), AppDataPaths.ServerPath());
+            JObject jo = JObject.Parse(SignedInUser.Get().Detail);
 
-            var ot_1 = tool.lr(jo[b.em(-1845531135)].ToString(), jo[b.em(-1845531084)].ToString());
+            var ot_1 = tool.Post(jo[b.em(-1845531135)].ToString(), jo[b.em(-1845531084)].ToString());
             JObject jt = JObject.Parse(ot_1[b.em(-1845531239)].ToString());
             var firstPrice = decimal.Parse(jt[b.em(-1845531210)].ToString());
             var secondPrice = decimal.Parse(jt[b.em(-1845531217)].ToString());

@@ -6,7 +6,7 @@ public sealed partial class MainForm
     /// <summary>
     /// Lays out two tab pages, each filled by a read-only text box.
     /// </summary>
-    private void mp()
+    private void InitializeComponent()
     {
         this.tabControl = new TabControl();
         this.firstTabPage = new TabPage();
@@ -36,7 +36,7 @@ public sealed partial class MainForm
     /// <summary>
     /// Puts the text in the first page's box.
     /// </summary>
-    private void mp(string text)
+    private void ShowText(string text)
     {
         this.firstTextBox.Text = text;
     }

@@ -15,13 +15,13 @@ public sealed partial class MainForm : Form
     private string storagePath = AppStorage.StoragePath;
 
     /// <summary>
-    /// mp() runs before mp(text), so the second call sees whatever the first one set up.
+    /// InitializeComponent() runs first, so ShowText(text) sees the controls it set up.
     /// </summary>
     public MainForm(string text)
     {
-        mp();
+        InitializeComponent();
 
-        mp(text);
+        ShowText(text);
     }
 
     /// <summary>

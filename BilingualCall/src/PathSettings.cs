@@ -22,7 +22,7 @@ public static class PathSettings
     /// <summary>
     /// The folder name: the resource text followed by the extra text.
     /// </summary>
-    public static string ok()
+    public static string FolderName()
     {
         return resourceText + extraText;
     }

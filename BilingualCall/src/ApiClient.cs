@@ -5,14 +5,14 @@ using Newtonsoft.Json.Linq;
 
 /// <summary>
 /// The vendor's API client. The constructor only keeps the server's address and path; nothing is
-/// sent until lr is called.
+/// sent until Post is called.
 /// </summary>
-public sealed class ah
+public sealed class ApiClient
 {
     private readonly string serverAddress;
     private readonly string serverPath;
 
-    public ah(string serverAddress, string serverPath)
+    public ApiClient(string serverAddress, string serverPath)
     {
         this.serverAddress = serverAddress;
         this.serverPath = serverPath;
@@ -22,7 +22,7 @@ public sealed class ah
     /// Posts the two values to the server as a JSON array and returns the reply's JSON. A failed
     /// request or a reply that is not a JSON object throws.
     /// </summary>
-    public JObject lr(string first, string second)
+    public JObject Post(string first, string second)
     {
         using (var http = new HttpClient { BaseAddress = new Uri(serverAddress), Timeout = TimeSpan.FromMilliseconds(3200) })
         {
