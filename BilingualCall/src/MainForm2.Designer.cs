@@ -9,11 +9,11 @@ public sealed partial class MainForm2
         this.groupBox1 = new GroupBox();
         this.cbSrc = new ComboBox();
         this.cbDst = new ComboBox();
-        this.btnStrat = new Button();
+        this.btnStart = new Button();
         this.groupBox2 = new GroupBox();
         this.cbSrc2 = new ComboBox();
         this.cbDst2 = new ComboBox();
-        this.btnStrat2 = new Button();
+        this.btnStart2 = new Button();
         this.cbSendFrom = new ComboBox();
         this.btnStop = new Button();
         this.statusStrip1 = new StatusStrip();
@@ -25,7 +25,7 @@ public sealed partial class MainForm2
         // groupBox1
         this.groupBox1.Controls.Add(this.cbSrc);
         this.groupBox1.Controls.Add(this.cbDst);
-        this.groupBox1.Controls.Add(this.btnStrat);
+        this.groupBox1.Controls.Add(this.btnStart);
         this.groupBox1.Location = new Point(12, 12);
         this.groupBox1.Size = new Size(360, 60);
         this.cbSrc.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -34,13 +34,13 @@ public sealed partial class MainForm2
         this.cbDst.DropDownStyle = ComboBoxStyle.DropDownList;
         this.cbDst.Location = new Point(100, 22);
         this.cbDst.Size = new Size(80, 21);
-        this.btnStrat.Location = new Point(200, 20);
-        this.btnStrat.Size = new Size(150, 25);
-        this.btnStrat.Click += new EventHandler(this.btnStrat_Click);
+        this.btnStart.Location = new Point(200, 20);
+        this.btnStart.Size = new Size(150, 25);
+        this.btnStart.Click += new EventHandler(this.btnStart_Click);
         // groupBox2
         this.groupBox2.Controls.Add(this.cbSrc2);
         this.groupBox2.Controls.Add(this.cbDst2);
-        this.groupBox2.Controls.Add(this.btnStrat2);
+        this.groupBox2.Controls.Add(this.btnStart2);
         this.groupBox2.Location = new Point(12, 80);
         this.groupBox2.Size = new Size(360, 60);
         this.cbSrc2.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -49,9 +49,9 @@ public sealed partial class MainForm2
         this.cbDst2.DropDownStyle = ComboBoxStyle.DropDownList;
         this.cbDst2.Location = new Point(100, 22);
         this.cbDst2.Size = new Size(80, 21);
-        this.btnStrat2.Location = new Point(200, 20);
-        this.btnStrat2.Size = new Size(150, 25);
-        this.btnStrat2.Click += new EventHandler(this.btnStrat2_Click);
+        this.btnStart2.Location = new Point(200, 20);
+        this.btnStart2.Size = new Size(150, 25);
+        this.btnStart2.Click += new EventHandler(this.btnStart2_Click);
         // cbSendFrom, btnStop
         this.cbSendFrom.DropDownStyle = ComboBoxStyle.DropDownList;
         this.cbSendFrom.Location = new Point(22, 150);

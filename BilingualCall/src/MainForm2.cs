@@ -19,8 +19,8 @@ public sealed partial class MainForm2 : Form
     WaveInEvent waveIn; WaveOutEvent waveOut;
     int linesNeedTranslate = 0; int linesReceiveTranslated = 0; int linesAssistance = 0; int linesMe = 0;
 
-    NamedPipeServerStream bgSocket; NamedPipeServerStream foreSocket; StreamReader serverReader; StreamWriter bgSocketClient;
-    NamedPipeServerStream sbSocket; NamedPipeServerStream sbSocketServer; StreamReader sbSocketReader; StreamWriter sbSocketClient;
+    NamedPipeServerStream bgCommandPipe; NamedPipeServerStream bgStatusPipe; StreamReader bgStatusReader; StreamWriter bgCommandWriter;
+    NamedPipeServerStream sbCommandPipe; NamedPipeServerStream sbStatusPipe; StreamReader sbStatusReader; StreamWriter sbCommandWriter;
     bool speechRunning; bool ConnectionRunning; bool dataReadThreadRunning; bool ConnectionRunning2; bool sbThreadRunning;
 
     System.ComponentModel.IContainer components;
@@ -57,8 +57,8 @@ public sealed partial class MainForm2 : Form
     PictureBox pictureBox6;
     Label label10;
     Label label11;
-    Button btnStrat2;
-    Button btnStrat;
+    Button btnStart2;
+    Button btnStart;
     ReaLTaiizor.Controls.BigLabel bigLabel3;
     Label label12;
     Label label13;
@@ -75,8 +75,8 @@ public sealed partial class MainForm2 : Form
     ComboBox cbSrc2;
     ComboBox cbDst2;
 
-    BlockingCollection<string> msgBg = new BlockingCollection<string>();
-    string code = AppStorage.StoragePath;
+    BlockingCollection<string> statusQueue = new BlockingCollection<string>();
+    string storagePath = AppStorage.StoragePath;
     string appendText = string.Empty;
     ReservedSlot helper = new ReservedSlot();
     ApiClient apiClient = new ApiClient(AppDataPaths.ServerAddress(), AppDataPaths.ServerPath());
@@ -108,14 +108,14 @@ public sealed partial class MainForm2 : Form
 
     /// <summary>
     /// Runs on a pool thread until the helper closes its output pipe, so ReadLineAsync returns
-    /// null, or until StopServer nulls serverReader. Accepted lines go to msgBg unchanged, for
-    /// Start's loop to price.
+    /// null, or until StopServer nulls bgStatusReader. Accepted lines go to statusQueue unchanged,
+    /// for Start's loop to price.
     /// </summary>
     private async Task ReadAndStoreDataFromServer()
     {
-        while (serverReader != null)
+        while (bgStatusReader != null)
         {
-            var line = await serverReader.ReadLineAsync();
+            var line = await bgStatusReader.ReadLineAsync();
             if (line == null) break;
             // Both readers split with the same separator as Start, so a line that passes here
             // splits the same way when it is priced.
@@ -126,24 +126,24 @@ public sealed partial class MainForm2 : Form
             // field 6, which ends this reader.
             if (pair.Length >= 7 && pair[1] == pair[6].Substring(int.Parse(pair[1]), 2))
             {
-                msgBg.Add(line);
+                statusQueue.Add(line);
             }
         }
     }
     /// <summary>
     /// Same filter as ReadAndStoreDataFromServer, for the second helper's pipe. Both readers feed
-    /// the one msgBg queue, so results from the two helpers are priced in arrival order.
+    /// the one statusQueue, so results from the two helpers are priced in arrival order.
     /// </summary>
     private async Task ReadAndStoreDataFromAssistance()
     {
-        while (sbSocketReader != null)
+        while (sbStatusReader != null)
         {
-            var line = await sbSocketReader.ReadLineAsync();
+            var line = await sbStatusReader.ReadLineAsync();
             if (line == null) break;
             var pair = line.Split(b.em(-1845531142), StringSplitOptions.None);
             if (pair.Length >= 7 && pair[1] == pair[6].Substring(int.Parse(pair[1]), 2))
             {
-                msgBg.Add(line);
+                statusQueue.Add(line);
             }
         }
     }
@@ -160,63 +160,63 @@ public sealed partial class MainForm2 : Form
         if (ConnectionRunning)
         {
             var request = JsonConvert.SerializeObject(new CommandWrapper<string>(b.em(-1845531466)));
-            if (bgSocketClient != null)
+            if (bgCommandWriter != null)
             {
-                await bgSocketClient.WriteLineAsync(request);
-                await bgSocketClient.FlushAsync();
+                await bgCommandWriter.WriteLineAsync(request);
+                await bgCommandWriter.FlushAsync();
             }
             // The pipes stay open after a stop, so a later start reuses them and skips the
             // connection waits.
             ConnectionRunning = false;
-            if (Settings.Default.AppLanguage == b.em(-1845531516)) btnStrat.Text = b.em(-1845531463);
-            else btnStrat.Text = b.em(-1845531476);
+            if (Settings.Default.AppLanguage == b.em(-1845531516)) btnStart.Text = b.em(-1845531463);
+            else btnStart.Text = b.em(-1845531476);
             return;
         }
-        // Picks the order of the two pipe strings sent to the helper, and swaps them for two
+        // Picks the microphone and speaker names sent to the helper, and swaps them for two
         // cbSendFrom choices.
-        string msgPipeOldStr = b.em(-1845531507);
-        string msgPipeNewStr = b.em(-1845531516);
+        string micName = b.em(-1845531507);
+        string speakerName = b.em(-1845531516);
         if (cbSendFrom.Text == b.em(-1845531440) || cbSendFrom.Text == b.em(-1845531429))
         {
-            msgPipeOldStr = b.em(-1845531516); msgPipeNewStr = b.em(-1845531507);
+            micName = b.em(-1845531516); speakerName = b.em(-1845531507);
         }
-        string p_1 = b.em(-1845531447); string p_2 = b.em(-1845531397);
+        string commandPipeName = b.em(-1845531447); string statusPipeName = b.em(-1845531397);
         // A new helper process is started on every start, even when the pipes already exist from
         // an earlier session.
-        Process.Start(new ProcessStartInfo { FileName = b.em(-1845533931), Arguments = p_1 + b.em(-1845532507) + p_2, UseShellExecute = false, CreateNoWindow = true });
+        Process.Start(new ProcessStartInfo { FileName = b.em(-1845533931), Arguments = commandPipeName + b.em(-1845532507) + statusPipeName, UseShellExecute = false, CreateNoWindow = true });
 
-        if (bgSocket == null)
+        if (bgCommandPipe == null)
         {
             // Each pipe takes only one client, and WaitForConnectionAsync blocks until the helper
             // connects. The outgoing pipe must connect before the incoming one.
-            bgSocket = new NamedPipeServerStream(p_1, PipeDirection.Out, 1, PipeTransmissionMode.Message, PipeOptions.Asynchronous);
-            await bgSocket.WaitForConnectionAsync();
-            bgSocketClient = new StreamWriter(bgSocket) { AutoFlush = true };
+            bgCommandPipe = new NamedPipeServerStream(commandPipeName, PipeDirection.Out, 1, PipeTransmissionMode.Message, PipeOptions.Asynchronous);
+            await bgCommandPipe.WaitForConnectionAsync();
+            bgCommandWriter = new StreamWriter(bgCommandPipe) { AutoFlush = true };
         }
-        if (foreSocket == null)
+        if (bgStatusPipe == null)
         {
-            foreSocket = new NamedPipeServerStream(p_2, PipeDirection.In, 1, PipeTransmissionMode.Message, PipeOptions.Asynchronous);
-            await foreSocket.WaitForConnectionAsync();
-            serverReader = new StreamReader(foreSocket);
+            bgStatusPipe = new NamedPipeServerStream(statusPipeName, PipeDirection.In, 1, PipeTransmissionMode.Message, PipeOptions.Asynchronous);
+            await bgStatusPipe.WaitForConnectionAsync();
+            bgStatusReader = new StreamReader(bgStatusPipe);
         }
         // The flag keeps a second reader from starting on the same StreamReader. StopServer clears
         // it with the pipes, so the next start reads the new pipe.
-        if (!dataReadThreadRunning && serverReader != null)
+        if (!dataReadThreadRunning && bgStatusReader != null)
         {
             _ = Task.Run(ReadAndStoreDataFromServer);
             dataReadThreadRunning = true;
         }
         var json = JsonConvert.SerializeObject(new SessionArgs<string, string, string, string, string, string, string, string>
             (
-                b.em(-1845533951), cbDst.Text, cbSrc.Text, msgPipeOldStr, msgPipeNewStr,
+                b.em(-1845533951), cbDst.Text, cbSrc.Text, micName, speakerName,
                 SignedInUser.Get().Conn, AppDataPaths.AppFolder, AppStorage.StoragePath
             ));
 
         // The button text is changed only after the settings line is written, so a failure above
         // leaves the button in its stopped state.
-        await bgSocketClient.WriteLineAsync(json);
+        await bgCommandWriter.WriteLineAsync(json);
         ConnectionRunning = true;
-        btnStrat.Text = b.em(-1845533899);
+        btnStart.Text = b.em(-1845533899);
     }
     /// <summary>
     /// Same toggle as StartBg, for the second helper, with its own pipes, language boxes and
@@ -227,51 +227,51 @@ public sealed partial class MainForm2 : Form
         if (ConnectionRunning2)
         {
             var request = JsonConvert.SerializeObject(new CommandWrapper<string>(b.em(-1845531466)));
-            if (sbSocketClient != null)
+            if (sbCommandWriter != null)
             {
-                await sbSocketClient.WriteLineAsync(request);
-                await sbSocketClient.FlushAsync();
+                await sbCommandWriter.WriteLineAsync(request);
+                await sbCommandWriter.FlushAsync();
             }
 
             ConnectionRunning2 = false;
-            btnStrat2.Text = b.em(-1845531463);
+            btnStart2.Text = b.em(-1845531463);
             return;
         }
-        string msgPipeOldStr = b.em(-1845531507);
-        string msgPipeNewStr = b.em(-1845531516);
+        string micName = b.em(-1845531507);
+        string speakerName = b.em(-1845531516);
         if (cbSendFrom.Text == b.em(-1845533896) || cbSendFrom.Text == b.em(-1845533917))
         {
-            msgPipeOldStr = b.em(-1845531516); msgPipeNewStr = b.em(-1845531507);
+            micName = b.em(-1845531516); speakerName = b.em(-1845531507);
         }
-        string p_1 = b.em(-1845533871); string p_2 = b.em(-1845533887);
-        Process.Start(new ProcessStartInfo { FileName = b.em(-1845533839), Arguments = p_1 + b.em(-1845532507) + p_2, UseShellExecute = false, CreateNoWindow = true });
+        string commandPipeName = b.em(-1845533871); string statusPipeName = b.em(-1845533887);
+        Process.Start(new ProcessStartInfo { FileName = b.em(-1845533839), Arguments = commandPipeName + b.em(-1845532507) + statusPipeName, UseShellExecute = false, CreateNoWindow = true });
 
-        if (sbSocket == null)
+        if (sbCommandPipe == null)
         {
-            sbSocket = new NamedPipeServerStream(p_1, PipeDirection.Out, 1, PipeTransmissionMode.Message, PipeOptions.Asynchronous);
-            await sbSocket.WaitForConnectionAsync();
-            sbSocketClient = new StreamWriter(sbSocket) { AutoFlush = true };
+            sbCommandPipe = new NamedPipeServerStream(commandPipeName, PipeDirection.Out, 1, PipeTransmissionMode.Message, PipeOptions.Asynchronous);
+            await sbCommandPipe.WaitForConnectionAsync();
+            sbCommandWriter = new StreamWriter(sbCommandPipe) { AutoFlush = true };
         }
-        if (sbSocketServer == null)
+        if (sbStatusPipe == null)
         {
-            sbSocketServer = new NamedPipeServerStream(p_2, PipeDirection.In, 1, PipeTransmissionMode.Message, PipeOptions.Asynchronous);
-            await sbSocketServer.WaitForConnectionAsync();
-            sbSocketReader = new StreamReader(sbSocketServer);
+            sbStatusPipe = new NamedPipeServerStream(statusPipeName, PipeDirection.In, 1, PipeTransmissionMode.Message, PipeOptions.Asynchronous);
+            await sbStatusPipe.WaitForConnectionAsync();
+            sbStatusReader = new StreamReader(sbStatusPipe);
         }
-        if (!sbThreadRunning && sbSocketReader != null)
+        if (!sbThreadRunning && sbStatusReader != null)
         {
             _ = Task.Run(ReadAndStoreDataFromAssistance);
             sbThreadRunning = true;
         }
         var json = JsonConvert.SerializeObject(new SessionArgs<string, string, string, string, string, string, string, string>
             (
-                b.em(-1845533951), cbDst2.Text, cbSrc2.Text, msgPipeOldStr, msgPipeNewStr,
+                b.em(-1845533951), cbDst2.Text, cbSrc2.Text, micName, speakerName,
                 SignedInUser.Get().Conn, AppDataPaths.AppFolder, AppStorage.StoragePath
             ));
 
-        await sbSocketClient.WriteLineAsync(json);
+        await sbCommandWriter.WriteLineAsync(json);
         ConnectionRunning2 = true;
-        btnStrat2.Text = b.em(-1845533899);
+        btnStart2.Text = b.em(-1845533899);
     }
     /// <summary>
     /// Sends one stop request, built from the first pair of language boxes, to both helpers. It
@@ -282,18 +282,18 @@ public sealed partial class MainForm2 : Form
         var request = JsonConvert.SerializeObject(new PartialSessionArgs<string, string, string, string, string, string>(b.em(-1845531503), cbDst.Text, cbSrc.Text,
                 b.em(-1845531516), b.em(-1845531507), string.Empty));
 
-        if (bgSocketClient != null)
-            await bgSocketClient.WriteLineAsync(request);
+        if (bgCommandWriter != null)
+            await bgCommandWriter.WriteLineAsync(request);
 
         // Setting the readers to null also ends the reader loops at their next check.
-        bgSocketClient?.Dispose(); serverReader?.Dispose(); bgSocket?.Dispose(); foreSocket?.Dispose();
-        bgSocketClient = null; serverReader = null; bgSocket = null; foreSocket = null; dataReadThreadRunning = false;
+        bgCommandWriter?.Dispose(); bgStatusReader?.Dispose(); bgCommandPipe?.Dispose(); bgStatusPipe?.Dispose();
+        bgCommandWriter = null; bgStatusReader = null; bgCommandPipe = null; bgStatusPipe = null; dataReadThreadRunning = false;
 
-        if (sbSocketClient != null)
-            await sbSocketClient.WriteLineAsync(request);
+        if (sbCommandWriter != null)
+            await sbCommandWriter.WriteLineAsync(request);
 
-        sbSocketClient?.Dispose(); sbSocketReader?.Dispose(); sbSocket?.Dispose(); sbSocketServer?.Dispose();
-        sbSocketClient = null; sbSocketReader = null; sbSocket = null; sbSocketServer = null; sbThreadRunning = false;
+        sbCommandWriter?.Dispose(); sbStatusReader?.Dispose(); sbCommandPipe?.Dispose(); sbStatusPipe?.Dispose();
+        sbCommandWriter = null; sbStatusReader = null; sbCommandPipe = null; sbStatusPipe = null; sbThreadRunning = false;
     }
     /// <summary>
     /// Fetches the three rates once, then takes queued results forever on a pool thread. Any
@@ -307,8 +307,8 @@ public sealed partial class MainForm2 : Form
             ApiClient tool = new ApiClient(AppDataPaths.ServerAddress(), AppDataPaths.ServerPath());
             JObject jo = JObject.Parse(SignedInUser.Get().Detail);
 
-            var ot_1 = tool.Post(jo[b.em(-1845531135)].ToString(), jo[b.em(-1845531084)].ToString());
-            JObject jt = JObject.Parse(ot_1[b.em(-1845531239)].ToString());
+            var reply = tool.Post(jo[b.em(-1845531135)].ToString(), jo[b.em(-1845531084)].ToString());
+            JObject jt = JObject.Parse(reply[b.em(-1845531239)].ToString());
             var firstPrice = decimal.Parse(jt[b.em(-1845531210)].ToString());
             var secondPrice = decimal.Parse(jt[b.em(-1845531217)].ToString());
             var thirdPrice = decimal.Parse(jt[b.em(-1845531199)].ToString());
@@ -317,19 +317,19 @@ public sealed partial class MainForm2 : Form
                 try
                 {
                     // Blocks on an empty queue until a result arrives.
-                    if (msgBg.TryTake(out var msg_1, Timeout.Infinite))
+                    if (statusQueue.TryTake(out var msg, Timeout.Infinite))
                     {
-                        string[] m = msg_1.Split(b.em(-1845531142), StringSplitOptions.None);
-                        var glass = int.Parse(m[0]);
-                        var ship = int.Parse(m[2]);
-                        var bird = int.Parse(m[3]);
-                        var catcher = m[4];
+                        string[] m = msg.Split(b.em(-1845531142), StringSplitOptions.None);
+                        var sourceAudio = int.Parse(m[0]);
+                        var characters = int.Parse(m[2]);
+                        var targetAudio = int.Parse(m[3]);
+                        var unit = m[4];
                         // Field 0 is billed at the third rate, field 2 at the first, and field 3
                         // at the second. For example, with fields 2, 5 and 1 and rates 0.3, 0.1
                         // and 0.2, the charge is 2×0.3 + 5×0.1 + 1×0.2 = 1.3.
-                        var deduction = (glass * thirdPrice) + (ship * firstPrice) + (bird * secondPrice);
+                        var deduction = (sourceAudio * thirdPrice) + (characters * firstPrice) + (targetAudio * secondPrice);
 
-                        AddReceivedMessage(glass, ship, bird, catcher, deduction, 1);
+                        AddReceivedMessage(sourceAudio, characters, targetAudio, unit, deduction, 1);
                     }
                 }
                 catch (Exception)
@@ -342,12 +342,12 @@ public sealed partial class MainForm2 : Form
     #endregion
 
     #region << 操作事件 >> 
-    private void btnStrat2_Click(object sender, EventArgs e)
+    private void btnStart2_Click(object sender, EventArgs e)
     {
         // run socket work
         StartSB();
     }
-    private void btnStrat_Click(object sender, EventArgs e)
+    private void btnStart_Click(object sender, EventArgs e)
     {
         // run socket work
         StartBg();
@@ -389,7 +389,7 @@ public sealed partial class MainForm2 : Form
     /// </summary>
     private void LoadLanguage()
     {
-        btnStrat.Text = btnStrat2.Text = Settings.Default.AppLanguage == b.em(-1845531516) ? b.em(-1845531463) : b.em(-1845531476);
+        btnStart.Text = btnStart2.Text = Settings.Default.AppLanguage == b.em(-1845531516) ? b.em(-1845531463) : b.em(-1845531476);
     }
     private void InitializeAudio()
     {

@@ -55,8 +55,8 @@ public class MainForm2Tests
                 Assert.Equal(new[] { "zh", "en" }, box.Items.Cast<string>());
                 Assert.NotEqual(-1, box.SelectedIndex);
             }
-            Assert.Equal(StartText, Get<Button>(form, "btnStrat").Text);
-            Assert.Equal(StartText, Get<Button>(form, "btnStrat2").Text);
+            Assert.Equal(StartText, Get<Button>(form, "btnStart").Text);
+            Assert.Equal(StartText, Get<Button>(form, "btnStart2").Text);
         }
     }
 
@@ -68,8 +68,8 @@ public class MainForm2Tests
             form.Show();
             var pipe = new MemoryStream();
             Set(form, "ConnectionRunning", true);
-            Set(form, "bgSocketClient", new StreamWriter(pipe));
-            var button = Get<Button>(form, "btnStrat");
+            Set(form, "bgCommandWriter", new StreamWriter(pipe));
+            var button = Get<Button>(form, "btnStart");
             button.Text = b.em(-1845533899);
 
             button.PerformClick();
@@ -91,11 +91,11 @@ public class MainForm2Tests
             string wrongCode = string.Join(separator, "3", "05", "4", "1", "label", "2", "abcde99xyz");
             string tooShort = string.Join(separator, "3", "05", "4", "1", "label", "2");
             var lines = string.Join("\n", wrongCode, tooShort, good, wrongCode) + "\n";
-            Set(form, "serverReader", new StreamReader(new MemoryStream(Encoding.UTF8.GetBytes(lines))));
+            Set(form, "bgStatusReader", new StreamReader(new MemoryStream(Encoding.UTF8.GetBytes(lines))));
             var read = typeof(MainForm2).GetMethod("ReadAndStoreDataFromServer", BindingFlags.Instance | BindingFlags.NonPublic);
 
             Assert.True(Task.Run(() => (Task)read.Invoke(form, null)).Wait(5000), "the reader did not end at the end of the stream");
-            Assert.Equal(new[] { good }, Get<BlockingCollection<string>>(form, "msgBg").ToArray());
+            Assert.Equal(new[] { good }, Get<BlockingCollection<string>>(form, "statusQueue").ToArray());
         }
     }
 
@@ -107,13 +107,13 @@ public class MainForm2Tests
             form.Show();
             var first = new MemoryStream();
             var second = new MemoryStream();
-            Set(form, "bgSocketClient", new StreamWriter(first));
-            Set(form, "sbSocketClient", new StreamWriter(second));
-            Set(form, "serverReader", new StreamReader(new MemoryStream()));
-            Set(form, "sbSocketReader", new StreamReader(new MemoryStream()));
+            Set(form, "bgCommandWriter", new StreamWriter(first));
+            Set(form, "sbCommandWriter", new StreamWriter(second));
+            Set(form, "bgStatusReader", new StreamReader(new MemoryStream()));
+            Set(form, "sbStatusReader", new StreamReader(new MemoryStream()));
             Set(form, "dataReadThreadRunning", true);
             Set(form, "sbThreadRunning", true);
-            var pipes = new[] { "bgSocketClient", "serverReader", "bgSocket", "foreSocket", "sbSocketClient", "sbSocketReader", "sbSocket", "sbSocketServer" };
+            var pipes = new[] { "bgCommandWriter", "bgStatusReader", "bgCommandPipe", "bgStatusPipe", "sbCommandWriter", "sbStatusReader", "sbCommandPipe", "sbStatusPipe" };
 
             Get<Button>(form, "btnStop").PerformClick();
             WaitFor(() => pipes.All(name => Get<object>(form, name) == null));
