@@ -51,24 +51,16 @@ internal sealed class ConsoleHost
 
                         if (command == StringTable.Get(88658966))
                         {
-                            string micName = message.MicName;
-                            string speakerName = message.SpeakerName;
-                            string sourceLang = message.SourceLang;
-                            string targetLang = message.TargetLang;
-                            string connection = message.Conn;
-                            string appPath = message.app_path;
-                            string databaseDir = message.databasedir;
-
                             // Each start creates its own token. Stop and quit only cancel the
                             // token created most recently.
                             cancellation = new CancellationTokenSource();
-                            client = new SpeechTranslationClient(micName, speakerName, true, false, true, appPath, databaseDir);
-                            client.StatusChanged += async (sessionId, threadId, processId, label, messageCount, reserved) =>
+                            client = new SpeechTranslationClient(message.MicName, message.SpeakerName, true, false, true, message.app_path, message.databasedir);
+                            client.StatusChanged += async (sourceAudio, characters, targetAudio, unit, billedCount, reserved) =>
                             {
                                 try
                                 {
-                                    // Updates that carry no messages produce no status line.
-                                    if (messageCount <= 0)
+                                    // Usage with no billed amount produces no status line.
+                                    if (billedCount <= 0)
                                     {
                                         return;
                                     }
@@ -89,7 +81,7 @@ internal sealed class ConsoleHost
                                     string separator = StringTable.Get(88659120);
                                     // The order of the fields is what the front end parses, so
                                     // reordering them breaks the reader on the other side.
-                                    string statusLine = $"{sessionId}{separator}{code}{separator}{threadId}{separator}{processId}{separator}{label}{separator}{messageCount}{separator}{token}";
+                                    string statusLine = $"{sourceAudio}{separator}{code}{separator}{characters}{separator}{targetAudio}{separator}{unit}{separator}{billedCount}{separator}{token}";
                                     if (writer == null)
                                     {
                                         return;
@@ -112,18 +104,18 @@ internal sealed class ConsoleHost
                             };
 
                             string timestamp = DateTime.Now.ToString(StringTable.Get(88658978));
-                            string logFilePath = Path.Combine(databaseDir, StringTable.Get(88658997), timestamp + StringTable.Get(88659015));
+                            string logFilePath = Path.Combine(message.databasedir, StringTable.Get(88658997), timestamp + StringTable.Get(88659015));
 
                             // The session task is not awaited, so the loop keeps reading and a
                             // stop command can arrive while recognition runs. It takes this start's
                             // client and token, not those of a later start.
                             SpeechTranslationClient session = client;
-                            CancellationToken token = cancellation.Token;
+                            CancellationToken cancellationToken = cancellation.Token;
                             Task.Run(async () =>
                             {
                                 try
                                 {
-                                    await session.StartAsync(token, string.Empty, logFilePath, connection, sourceLang, targetLang);
+                                    await session.StartAsync(cancellationToken, string.Empty, logFilePath, message.Conn, message.SourceLang, message.TargetLang);
                                 }
                                 catch (TaskCanceledException)
                                 {
