@@ -22,7 +22,7 @@ public sealed partial class SpeechTranslationClient
     /// Starts the task that turns each billing line the response loop queues into a StatusChanged
     /// call, for as long as the process runs.
     /// </summary>
-    private void Core()
+    private void StartUsageReporting()
     {
         Task.Run(() =>
         {

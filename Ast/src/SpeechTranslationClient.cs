@@ -55,7 +55,7 @@ public sealed partial class SpeechTranslationClient
         dataDirectory = dataFolder; keyDirectory = keyFolder;
         playTranslation = playback; isEnabled = enabled;
         useMicrophone = microphone;
-        Core();
+        StartUsageReporting();
         // Started without await so the loop runs for the lifetime of the client, past the end of
         // each session; only a decode error breaks it.
         PlaybackLoopAsync();
@@ -86,22 +86,21 @@ public sealed partial class SpeechTranslationClient
             hostApiSpecificStreamInfo = IntPtr.Zero
         };
         // 5. 初始化播放裝置
-        int a = -1;
+        int outputDeviceNumber = -1;
         for (int n = 0; n < WaveOut.DeviceCount; n++)
         {
             var caps = WaveOut.GetCapabilities(n);
             // 找出有連結揚聲器的裝置
             if (caps.ProductName == outputDeviceName)
             {
-                a = n;
-                var outputDevice = WaveOut.GetCapabilities(a);
-                Console.WriteLine(outputDevice.ProductName);
+                outputDeviceNumber = n;
+                Console.WriteLine(caps.ProductName);
                 break;
             }
         }
         // If no playback device name matched, the device number stays -1, which NAudio maps to the
         // default output device.
-        waveOut = new WaveOutEvent { DeviceNumber = a };
+        waveOut = new WaveOutEvent { DeviceNumber = outputDeviceNumber };
         // 48 kHz, 16-bit mono matches both the TargetAudio rate requested in StartAsync and the
         // OpusDecoder created in PlaybackLoopAsync; changing one without the others plays audio at
         // the wrong speed.
@@ -431,13 +430,11 @@ public sealed partial class SpeechTranslationClient
                     }
                     else if (eventType == Data.Speech.Event.Type.SessionFinished)
                     {
-                        string fn;
                         // The transcript and audio are written only when some TTS audio arrived,
                         // before StartAsync returns; a failed write fails StartAsync.
                         if (ttsAudio.Length > 0)
                         {
-                            fn = outputPath;
-                            await SaveTranscriptAsync(fn);
+                            await SaveTranscriptAsync(outputPath);
                         }
                         stopRequested = true;
                     }
